@@ -1,0 +1,54 @@
+// Stand-in for NGUI, the UI library: the widgets' members that the game's scripts use, nothing drawn.
+using UnityEngine;
+
+public class UILabel : MonoBehaviour {
+    public string text = "";
+}
+
+public class UISlider : MonoBehaviour {
+    public float value;
+}
+
+public class UIToggle : MonoBehaviour {
+    public bool startsActive;
+    public bool value;
+
+    // As NGUI does: the toggle takes its starting state at Start.
+    void Start() {
+        value = startsActive;
+    }
+}
+
+public class UIButton : MonoBehaviour {
+    public bool isEnabled = true;
+    public Sprite hoverSprite2D;
+}
+
+public class UIPlayTween : MonoBehaviour {
+    public bool played;
+
+    public void Play(bool forward) {
+        played = true;
+    }
+}
+
+public class UIScrollView : MonoBehaviour {
+    // Nothing scrolls here.
+    public void ResetPosition() { }
+}
+
+public class UICamera : MonoBehaviour {
+    public static GameObject selectedObject;
+}
+
+public class UIKeyNavigation : MonoBehaviour { }
+
+public static class NGUITools {
+    public static void SetActive(GameObject go, bool state) {
+        if (go != null) go.SetActive(state);
+    }
+
+    public static bool GetActive(GameObject go) {
+        return go != null && go.activeInHierarchy;
+    }
+}
