@@ -275,7 +275,7 @@ public class ControlConnect : MonoBehaviour
 		}
 		else
 		{
-			Craneballs.InAppPurchase.PurchaseController purchaseController = GameObject.Find("CraneballsInAppPurchaseController").GetComponent<Craneballs.InAppPurchase.PurchaseController>();
+			Brarozo.InAppPurchase.PurchaseController purchaseController = GameObject.Find("BrarozoInAppPurchaseController").GetComponent<Brarozo.InAppPurchase.PurchaseController>();
 			if (purchaseController.GetPurchaseByID("com.elvomex.ninja.continue") != null) purchaseController.GetPurchaseByID("com.elvomex.ninja.continue").Buy();
 		}
 		// Repeated after the purchase branch so debug mode also resets the level there.
@@ -286,6 +286,12 @@ public class ControlConnect : MonoBehaviour
 	{
 		ninjaSystem.ObrazovkaPoUbraniZivotuStop();
 		ninjaSystem.ObrazovkaGameOver();
+	}
+	
+	public void PokracujPoRekordu()
+	{
+		GameObject.Find("HUDBA").GetComponent<Hudba>().jakaSkladba = 1;
+		Application.LoadLevel(ninjaSystem.seznamIndexuLevelu[ninjaSystem.jakyLevelHraju]);
 	}
 	
 	public void PreskocKonec()
