@@ -310,7 +310,7 @@ public class MenuSystem : MonoBehaviour{
 			case 2: wallText.text += "\n"; seznamPoctuSmrti.Add(radek); break;
 			// Resetting the counter to 0 makes the increment below bring it back to 1 for the next
 			// entry's name line.
-			case 3: wallText.text += "[000000]" + radek + "[-]+\n\n"; cisloRadku = 0; break;				
+			case 3: wallText.text += "[000000]" + radek + "[-]\n\n"; cisloRadku = 0; break;				
 			}
             cisloRadku ++;			
         }

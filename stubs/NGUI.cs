@@ -1,4 +1,5 @@
 // Stand-in for NGUI, the UI library: the widgets' members that the game's scripts use, nothing drawn.
+using System.Collections;
 using UnityEngine;
 
 public class UILabel : MonoBehaviour {
@@ -27,8 +28,16 @@ public class UIButton : MonoBehaviour {
 public class UIPlayTween : MonoBehaviour {
     public bool played;
 
+    // The tween's target is enabled, plays for two seconds and is disabled again.
     public void Play(bool forward) {
         played = true;
+        gameObject.SetActive(true);
+        StartCoroutine(HideAfterPlay());
+    }
+
+    IEnumerator HideAfterPlay() {
+        yield return new WaitForSeconds(2f);
+        gameObject.SetActive(false);
     }
 }
 

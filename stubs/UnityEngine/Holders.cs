@@ -26,7 +26,7 @@ namespace UnityEngine {
         public float speed = 1f;
         public string lastTrigger;
         public Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, string> events = new Dictionary<string, string>();
+        Dictionary<string, string> events = new Dictionary<string, string>();
 
         /// <summary>For the host: the method that the clip started by this trigger calls as its
         /// animation event.</summary>

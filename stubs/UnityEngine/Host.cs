@@ -42,6 +42,7 @@ namespace UnityEngine {
             foreach (Invocation i in invocations.ToList())
                 while (invocations.Contains(i) && i.due <= Time.time && !destroyed) {
                     i.due += i.rate;
+                    if (i.rate <= 0f) invocations.Remove(i);
                     Host.Call(this, i.methodName);
                 }
             foreach (Coroutine c in routines.ToList())
@@ -157,12 +158,18 @@ namespace UnityEngine {
             return Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
         }
 
+        /// <summary>Calls the message on each running script; Start goes on until the scripts that
+        /// the Start calls made have started too.</summary>
         static void Each(string message, bool start = false) {
-            foreach (MonoBehaviour b in Running())
-                if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b.started != start) {
-                    b.started = true;
-                    Call(b, message);
-                }
+            bool called;
+            do {
+                called = false;
+                foreach (MonoBehaviour b in Running())
+                    if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b.started != start) {
+                        b.started = called = true;
+                        Call(b, message);
+                    }
+            } while (start && called);
         }
 
         /// <summary>One frame: loads, Start, FixedUpdate and a physics step (while time runs), Update,

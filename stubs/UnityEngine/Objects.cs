@@ -67,7 +67,7 @@ namespace UnityEngine {
             for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
                 bool engine = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((engine || f.IsPublic) && !f.IsInitOnly && !f.IsNotSerialized)
+                    if ((engine || f.IsPublic) && !f.IsInitOnly)
                         f.SetValue(to, Remap(f.GetValue(from), map));
             }
         }
