@@ -448,8 +448,8 @@ public static class Scenes {
         e.klice = new[] { key };
     }
 
-    // Autorun over traps: a hammer and a mover set off by triggers, a falling floor, turrets with a
-    // slower, and props.
+    // Autorun over traps: a hammer and a mover set off by triggers, a one-way mover that stops when
+    // the ninja dies, a falling floor, turrets with a slower, and props.
     static void BuildLevel2() {
         var e = Level(-0.5f, 2.85f, 0, B.Skok, B.Drep);
         e.autorun = true;
@@ -494,6 +494,10 @@ public static class Scenes {
         Art(turret2);
         Add<Strilna>(turret2, t => { t.typStrely = Strilna.TypStrely.HvezdiceOdraziva; t.smerStrely = Strileni.SmerStrely.Nahoru; t.rychlostStrely = 0.5f; t.prvniVystrel = 1f; t.jakCastoStrili = 4f; });
 
+        var oneWay = Obj("posouvac tam", null, -0.4f, 0.75f);
+        Art(oneWay);
+        Add<PosunVeci>(oneWay, p => { p.cilovaPozice = new Vector2(0.4f, 0.75f); p.rychlostPosunu = 1f; p.pouzeDopredu = true; p.zastavKdyzUmre = true; });
+
         var fan = Obj("vetrnik", null, 1f, 0.7f);
         Art(fan);
         Add<Rotacka>(fan).rychlostOtaceni = 90f;
@@ -529,13 +533,14 @@ public static class Scenes {
     }
 
     // The boss ahead (stars without end), a box to shoot that opens the barrier before the exit, and
-    // behind the ninja a shielded enemy walking between the left edge and a post.
+    // behind the ninja two enemies, one shielded, walking between the left edge and a post.
     static void BuildBoss() {
         var e = Level(-1.2f, 2.15f, 0, B.SmerLevy, B.SmerPravy, B.Skok, B.Hvezdice);
         e.nekonecnoStrel = true;
         Ground(-1.2f, 2.15f);
         Edge(-0.35f, 0.2f, 0.4f, true);
         Respawn(-0.8f, -0.5f, true);
+        Respawn(-1.05f, 0.5f);
 
         var box = Obj("bedna", null, 0.5f, 0.1f);
         Art(box);

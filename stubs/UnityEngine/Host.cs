@@ -245,8 +245,7 @@ namespace UnityEngine {
             Time.timeScale = 1f;
             Time.frameCount = 0;
             Input.pending.Clear();
-            Input.NextFrame();
-            Input.NextFrame();
+            Input.held.Clear();
             axis = 0f;
             touchCount = 0;
             joysticks = new string[0];
@@ -315,7 +314,8 @@ namespace UnityEngine {
     /// the frame after it.</summary>
     public static class Input {
         internal static List<(string name, bool down)> pending = new List<(string, bool)>();
-        static HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
+        internal static HashSet<string> held = new HashSet<string>();
+        static HashSet<string> down = new HashSet<string>(), up = new HashSet<string>();
 
         internal static void NextFrame() {
             down = new HashSet<string>(pending.Where(p => p.down).Select(p => p.name));
