@@ -134,10 +134,12 @@ namespace UnityEngine {
         internal static void Step() {
             float dt = Time.deltaTime;
             List<Collider2D> colliders = Colliders();
+            Dictionary<Collider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, c => c.body);
+            List<Collider2D> solids = colliders.Where(c => !c.isTrigger).ToList();
             foreach (Rigidbody2D rb in Host.Objects.Where(g => g.activeInHierarchy).Select(g => g.rigidbody2D).Where(b => b != null && !b.isKinematic)) {
                 rb.Move(dt);
-                foreach (Collider2D own in colliders.Where(c => !c.isTrigger && c.body == rb))
-                    foreach (Collider2D other in colliders.Where(c => !c.isTrigger && c.body != rb))
+                foreach (Collider2D own in solids.Where(c => bodies[c] == rb))
+                    foreach (Collider2D other in solids.Where(c => bodies[c] != rb))
                         PushOut(rb, own.box, other.box);
             }
 
@@ -145,7 +147,7 @@ namespace UnityEngine {
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++) {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D bodyA = a.body, bodyB = b.body;
+                    Rigidbody2D bodyA = bodies[a], bodyB = bodies[b];
                     if ((bodyA == null && bodyB == null) || bodyA == bodyB) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!a.box.Meets(b.box, trigger ? 0f : skin)) continue;
