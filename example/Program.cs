@@ -11,18 +11,21 @@ using TinyLootSDK.Library;
 
 public class Session {
     /// <summary>Options: --platform NAME (Android by default), --gamepad NAME (a joystick, may be
-    /// given more than once), --user NAME (the signed-in name). Resets nothing.</summary>
+    /// given more than once), --user NAME (the signed-in name), --scene NAME (the scene started,
+    /// Menu by default). Resets nothing.</summary>
     public Session(string[] args) {
         Application.platform = RuntimePlatform.Android;
         var pads = new List<string>();
+        string scene = "Menu";
         for (int i = 0; i + 1 < args.Length; i += 2) {
             if (args[i] == "--platform") Application.platform = Enum.Parse<RuntimePlatform>(args[i + 1]);
             else if (args[i] == "--gamepad") pads.Add(args[i + 1]);
             else if (args[i] == "--user") Host.userName = args[i + 1];
+            else if (args[i] == "--scene") scene = args[i + 1];
         }
         Host.joysticks = pads.ToArray();
         Scenes.Register();
-        Application.LoadLevel("Menu");
+        Application.LoadLevel(scene);
         Host.Frame();
     }
 
@@ -91,22 +94,43 @@ public class Session {
         if (items.Any()) Console.WriteLine(title + ": " + List(items, separator));
     }
 
+    static string At(GameObject g) {
+        Vector3 p = g.transform.position;
+        return FormattableString.Invariant($"{p.x:F2},{p.y:F2}");
+    }
+
+    static bool Drawn(GameObject g) {
+        SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
+        return sprite != null && sprite.enabled || g.GetComponent<ParticleSystem>() != null;
+    }
+
+    static bool Under(GameObject g, GameObject root) {
+        for (Transform t = g.transform.parent; t != null; t = t.parent) if (t.gameObject == root) return true;
+        return false;
+    }
+
     /// <summary>What the screen shows and what the stand-ins hold. Panels are the objects whose
-    /// name says "panel", as the scenes name them.</summary>
+    /// name says "panel", as the scenes name them; the HUD's other widgets are its sprites and
+    /// sliders; things are the level's drawn objects.</summary>
     static void Show() {
         List<GameObject> on = Host.Objects.Where(g => g.activeInHierarchy).ToList();
         Console.WriteLine("scene " + Application.loadedLevelName + " (" + Application.loadedLevel + ") time " + Time.time.ToString("F2", CultureInfo.InvariantCulture)
-            + (Time.timeScale != 1f ? " timeScale " + Time.timeScale.ToString("F2", CultureInfo.InvariantCulture) : ""));
+            + (Time.timeScale != 1f ? " timeScale " + Time.timeScale.ToString("F2", CultureInfo.InvariantCulture) : "")
+            + (Camera.main != null ? " camera " + Camera.main.orthographicSize.ToString("F2", CultureInfo.InvariantCulture) : ""));
         Line("panels", on.Where(g => g.name.ToLowerInvariant().Contains("panel")).Select(g => g.name), " | ");
         Line("buttons", on.Select(g => g.GetComponent<UIButton>()).Where(b => b != null).Select(b => b.name + (b.isEnabled ? "" : "(off)")));
         Line("labels", on.Select(g => g.GetComponent<UILabel>()).Where(l => l != null).Select(l => l.name + "=" + l.text.Replace("\n", "\\n")), " | ");
         Line("toggles", on.Select(g => g.GetComponent<UIToggle>()).Where(t => t != null).Select(t => t.name + "=" + (t.value ? "on" : "off")));
-        GameObject player = GameObject.FindWithTag("Player");
-        if (player != null) {
-            Vector3 p = player.transform.position;
-            Console.WriteLine(FormattableString.Invariant($"ninja {p.x:F2},{p.y:F2} {(player.GetComponent<Ovladani>().smrt ? "dead" : "alive")}"));
-        }
         NinjaSystem run = GameObject.FindWithTag("NinjaSystem")?.GetComponent<NinjaSystem>();
+        if (run != null)
+            Line("hud", on.Where(g => Under(g, run.inGamePanel) && g.GetComponent<UIButton>() == null && (Drawn(g) || g.GetComponent<UISlider>() != null))
+                .Select(g => g.name + (g.GetComponent<UISlider>() is UISlider v ? "=" + v.value.ToString("F2", CultureInfo.InvariantCulture) : ""))
+                .Concat(on.Where(g => g.GetComponent<GUIGravitace>() != null).Select(g => g.name + " arrow " + (g.transform.localScale.y < 0 ? "down" : "up"))), " | ");
+        GameObject player = GameObject.FindWithTag("Player");
+        if (GameObject.FindWithTag("Engine") != null)
+            Line("things", on.Where(g => Drawn(g) && g != player && g.transform.root.GetComponent<DontDestroy>() == null)
+                .Select(g => g.name + " " + At(g) + (string.IsNullOrEmpty(g.GetComponent<SpriteRenderer>()?.sprite?.name) ? "" : " " + g.GetComponent<SpriteRenderer>().sprite.name)), " | ");
+        if (player != null) Console.WriteLine("ninja " + At(player) + (player.GetComponent<Ovladani>().smrt ? " dead" : " alive"));
         if (run != null) Console.WriteLine("score " + run.score + " lives " + run.pocetZivotu + " level " + (run.jakyLevelHraju + 1) + " sound " + run.audio.lastOneShot?.name);
         if (Social.Active is UnityEngine.SocialPlatforms.Local social)
             Console.WriteLine("social: scores [" + List(social.scores) + "] achievements [" + List(social.achievements) + "] shown [" + List(social.shown) + "]");

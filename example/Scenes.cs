@@ -249,7 +249,7 @@ public static class Scenes {
         Add<PurchaseController>(billing).products = new List<Purchase> {
             new Purchase { id = "com.elvomex.ninja.4hearts", formattedPrice = "49,00 Kč" },
             new Purchase { id = "com.elvomex.ninja.5hearts", formattedPrice = "59,00 Kč" },
-            new Purchase { id = "com.elvomex.ninja.continue", formattedPrice = "25,00 Kč" },
+            new Purchase { id = "com.elvomex.ninja.continue", formattedPrice = "25,00 Kč", consumable = true },
         };
         Add<PurchaseController_moje>(billing);
     }
@@ -356,7 +356,9 @@ public static class Scenes {
         s.progresScoreNaLevel = Add<UISlider>(Obj("Progres score", hud));
         s.progresBoss = Add<UISlider>(Obj("Progres boss", hud));
         s.dabelPostavicka = Obj("Dabel", hud);
+        Art(s.dabelPostavicka);
         s.autorunIkona = Obj("Autorun", hud);
+        Art(s.autorunIkona);
         // Each button starts off to the side; Engine moves the level's buttons onto the placeholders.
         s.buttonSmerLevy = Button("SmerLevy", hud, -1f, -1f);
         s.buttonSmerPravy = Button("SmerPravy", hud, -1f, -1f);
@@ -369,7 +371,9 @@ public static class Scenes {
         s.buttonGravitace = Button("Gravitace", hud, -1f, -1f);
         s.guiGravitace = Add<GUIGravitace>(s.buttonGravitace);
         s.ikonkaA = Obj("Ikonka A", hud);
+        Art(s.ikonkaA);
         s.ikonkaX = Obj("Ikonka X", hud);
+        Art(s.ikonkaX);
         s.placeholder1 = Obj("Placeholder 1", hud, -0.8f, -0.45f);
         s.placeholder2 = Obj("Placeholder 2", hud, -0.55f, -0.45f);
         s.placeholder3 = Obj("Placeholder 3", hud, 0.3f, -0.45f);
@@ -394,7 +398,9 @@ public static class Scenes {
 
         var dead = s.panelPoUbraniZivota = Panel("Panel po ubrani zivota", root);
         s.labelPoUbraniZivota = Label("Label zivoty", dead);
-        foreach (string b in new[] { "Restart", "InsertCoin", "InsertCoinCancel" }) Button(b, dead);
+        s.buttonRestart = Button("Restart", dead);
+        s.buttonInsertCoin = Button("InsertCoin", dead);
+        s.buttonInsertCoinCancel = Button("InsertCoinCancel", dead);
 
         var over = s.dohranoPanel = Panel("Dohrano panel", root);
         foreach (string b in new[] { "PreskocKonec", "PlayPoHre", "SdilejVideo", "DoHlavnihoMenu" }) Button(b, over);

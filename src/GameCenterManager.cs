@@ -5,6 +5,8 @@ public class GameCenterManager : MonoBehaviour {
 
     public static bool prihlasen;
 
+    bool skorePoslano;
+
     string idTabulkySkore = "com.example.ninja.highscore";
 
     void Start() {
@@ -25,8 +27,10 @@ public class GameCenterManager : MonoBehaviour {
 
     void PosliSkore() {
         int nejlepsiSkore = EncryptedPlayerPrefs.GetInt("highscore");
-        if(nejlepsiSkore > 0) {
+        //skore se posila jen jednou
+        if(nejlepsiSkore > 0 && !skorePoslano) {
             Social.ReportScore(nejlepsiSkore, idTabulkySkore, (bool success) => {
+                skorePoslano = success;
                 Debug.Log(success ? "Skore poslano" : "Skore nebylo poslano");
             });
         }
@@ -43,6 +47,7 @@ public class GameCenterManager : MonoBehaviour {
         while(!prihlasen) {
             yield return new WaitForSeconds(0.5f);
         }
+        PosliSkore();
 
         if(jakaTabulka == "Skore") {
             Social.ShowLeaderboardUI();

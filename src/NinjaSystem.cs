@@ -17,6 +17,9 @@ public class NinjaSystem : MonoBehaviour {
     public GameObject dohranoPanel;
     public GameObject leaveCommentPanel;
     public GameObject panelPoUbraniZivota;
+    public GameObject buttonRestart;
+    public GameObject buttonInsertCoin;
+    public GameObject buttonInsertCoinCancel;
 
     //HUD
     public UISlider progresScoreNaLevel;
@@ -84,9 +87,6 @@ public class NinjaSystem : MonoBehaviour {
     void Start() {
         krevZapnuta = PlayerPrefs.GetInt("bloodToggle") == 1;
         everyPlayZapnuto = PlayerPrefs.GetInt("everyplayToggle") == 1;
-        if(everyPlayZapnuto) {
-            Everyplay.StartRecording();
-        }
 
         if(PlayerPrefs.GetInt("smallControlToggle") == 1) {
             GameObject[] tlacitka = {buttonSmerLevy, buttonSmerPravy, buttonSkok, buttonSkokDvojity, buttonDrep, buttonHvezdice, buttonOstep, buttonChytit, buttonGravitace};
@@ -111,6 +111,10 @@ public class NinjaSystem : MonoBehaviour {
         pocetSmrti = 0;
         padlRekordPrehran = false;
         pocetZivotu = EncryptedPlayerPrefs.GetInt("pocetZivotuNaZacatku");
+        //nahrava se kazda hra, i ta z PlayPoHre
+        if(everyPlayZapnuto) {
+            Everyplay.StartRecording();
+        }
     }
 
     public void ZapniPanel(GameObject panel) {
@@ -138,6 +142,10 @@ public class NinjaSystem : MonoBehaviour {
         //zpomaleni, Restart pres Pauza() hru zase rozjede
         Time.timeScale = 1f / 3f;
         labelPoUbraniZivota.text = "LIVES " + pocetZivotu;
+        //Restart jen dokud zbyvaji zivoty, bez nich pokracovani za srdce nebo konec hry
+        NGUITools.SetActive(buttonRestart, pocetZivotu > 0);
+        NGUITools.SetActive(buttonInsertCoin, pocetZivotu <= 0);
+        NGUITools.SetActive(buttonInsertCoinCancel, pocetZivotu <= 0);
         ZapniPanel(panelPoUbraniZivota);
     }
 

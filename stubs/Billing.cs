@@ -8,6 +8,7 @@ namespace Brarozo.InAppPurchase {
     public class Purchase {
         public string id;
         public string formattedPrice;
+        public bool consumable;
         internal PurchaseController controller;
 
         public void Buy() {
@@ -21,14 +22,12 @@ namespace Brarozo.InAppPurchase {
 
         public List<Purchase> products = new List<Purchase>();
         public List<string> paid = new List<string>();
-        public bool productsLoaded;
         public event Action ProductsLoaded;
         public event Action<Purchase> PurchaseSucceeded;
         public event Action<Purchase> PurchaseFailed;
 
         void Start() {
             foreach (var p in products) p.controller = this;
-            productsLoaded = true;
             Debug.Log("Billing: products loaded");
             ProductsLoaded?.Invoke();
         }
@@ -54,9 +53,10 @@ namespace Brarozo.InAppPurchase {
             }
         }
 
+        // A store restores only what stays bought, not a consumable.
         public void RestoreCompletedTransactions() {
             foreach (var p in products) {
-                if (paid.Contains(p.id)) {
+                if (paid.Contains(p.id) && !p.consumable) {
                     Debug.Log("Billing: " + p.id + " restored");
                     PurchaseSucceeded?.Invoke(p);
                 }

@@ -12,11 +12,17 @@ public class UISlider : MonoBehaviour {
 
 public class UIToggle : MonoBehaviour {
     public bool startsActive;
-    public bool value;
+    bool started, state;
 
-    // As NGUI does: the toggle takes its starting state at Start.
+    // As NGUI does: the toggle takes its starting state at Start; a value set before then is that state.
+    public bool value {
+        get { return started ? state : startsActive; }
+        set { if (started) state = value; else startsActive = value; }
+    }
+
     void Start() {
-        value = startsActive;
+        started = true;
+        state = startsActive;
     }
 }
 
@@ -26,11 +32,8 @@ public class UIButton : MonoBehaviour {
 }
 
 public class UIPlayTween : MonoBehaviour {
-    public bool played;
-
     // The tween's target is enabled, plays for two seconds and is disabled again.
     public void Play(bool forward) {
-        played = true;
         gameObject.SetActive(true);
         StartCoroutine(HideAfterPlay());
     }

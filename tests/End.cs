@@ -94,14 +94,18 @@ public class End : Hra {
 
     [Fact]
     public void GooglePlaySignsInAgainAndSendsTheHighscoreOnce() {
-        Start();
+        Start("--user", "Jana");
         Assert.False(GPlay_moje.prihlasen);
         PlayerPrefs.SetInt("autologinGPlus", 1);
         Start();
+        Run("click MENU Leadeboard", "wait 1");
+        Assert.Equal((false, true), (GPlay_moje.prihlasen, GPlay_moje.prihlaseniSelhalo));
+        Assert.Empty(Social.shown);
+        Start("--user", "Jana");
         Assert.True(GPlay_moje.prihlasen);
         Assert.Empty(Social.scores);
         EncryptedPlayerPrefs.SetInt("highscore", 42);
-        Start();
+        Start("--user", "Jana");
         Run("wait 1", "click MENU Leadeboard", "wait 1", "click MENU Play", "wait 1", CC + "DoHlavnihoMenu", "wait 1");
         Assert.Equal("YOUR_LEADERBOARD_ID 42", Social.scores.Single());
         Assert.IsType<GooglePlayGames.PlayGamesPlatform>(UnityEngine.Social.Active);

@@ -52,18 +52,25 @@ public class Menu : Hra {
 
     [Fact]
     public void SettingsAreSavedAndShownAtNextStart() {
+        string[] toggles = { "MusicToggle", "BloodToggle", "SmallControlsToggle", "EveryplayToggle" };
         Start();
         Run("click MENU Info");
-        foreach (string t in new[] { "MusicToggle", "BloodToggle", "SmallControlsToggle", "EveryplayToggle" }) Run("click MENU " + t);
+        foreach (string t in toggles) Run("click MENU " + t);
+        Run("wait 0.1");
+        Assert.Equal("0011", string.Concat(toggles.Select(t => Get<UIToggle>(t).value ? 1 : 0)));
         Start();
         Run("click MENU Info", "wait 0.2");
-        Assert.Equal("0011", string.Concat(new[] { "MusicToggle", "BloodToggle", "SmallControlsToggle", "EveryplayToggle" }.Select(t => Get<UIToggle>(t).value ? 1 : 0)));
+        Assert.Equal("0011", string.Concat(toggles.Select(t => Get<UIToggle>(t).value ? 1 : 0)));
         Assert.False(Get<AudioSource>("HUDBA").enabled);
         Assert.Equal(0, Get<ParticleSystem>("Krev 1").maxParticles);
         Run("click MENU Play", "wait 0.5");
         Assert.Equal(0.75f, Sys.buttonSkok.transform.localScale.x, 3);
         Assert.Equal("recording", Everyplay.state);
         Assert.False(Sys.krevZapnuta);
+        Run("click \"NINJA SYSTEM\" InsertCoinCancel", "wait 0.1");
+        Assert.Equal("stopped", Everyplay.state);
+        Run("click \"NINJA SYSTEM\" PlayPoHre", "wait 0.1");
+        Assert.Equal("recording", Everyplay.state);
         Clean();
     }
 
@@ -115,10 +122,15 @@ public class Menu : Hra {
         Assert.Contains("YOUR_LEADERBOARD_ID 42", gp.scores);
         Assert.StartsWith("achievements", gp.shown.Last());
         Assert.Equal(("Jana", 1), (MenuSystem.jmenoHrace, PlayerPrefs.GetInt("autologinGPlus")));
-        Start("--platform", "IPhonePlayer");
-        Run("click MENU Leadeboard", "wait 1", "click MENU Achievmenty", "wait 1");
+        Start("--platform", "IPhonePlayer", "--user", "Jana");
         Assert.Equal("com.example.ninja.highscore 42", Social.scores.Single());
-        Assert.Equal(2, Social.shown.Count);
+        EncryptedPlayerPrefs.DeleteKey("highscore");
+        Start("--platform", "IPhonePlayer", "--user", "Jana");
+        Assert.Empty(Social.scores);
+        EncryptedPlayerPrefs.SetInt("highscore", 12);
+        Run("click MENU Leadeboard", "wait 1", "click MENU Leadeboard", "click MENU Achievmenty", "wait 1");
+        Assert.Equal("com.example.ninja.highscore 12", Social.scores.Single());
+        Assert.Equal(3, Social.shown.Count);
         Clean();
     }
 
@@ -207,12 +219,12 @@ public class Menu : Hra {
     [Fact]
     public void StoredAchievementsAreSentAfterSignIn() {
         foreach (string a in new[] { "ronin_Splneno", "chosenOne_Splneno" }) PlayerPrefs.SetInt(a, 1);
-        Start();
+        Start("--user", "Jana");
         Run("wait 1");
         Assert.Empty(Social.achievements);
         Run("click MENU Leadeboard", "wait 1");
         Assert.Equal("ANDROID_ACHIEVEMENT_ID_1 ANDROID_ACHIEVEMENT_ID_38", string.Join(" ", Social.achievements));
-        Start("--platform", "IPhonePlayer");
+        Start("--platform", "IPhonePlayer", "--user", "Jana");
         Run("wait 1");
         Assert.Equal("com.example.ninja.ach_1 com.example.ninja.ach_39", string.Join(" ", Social.achievements));
         Clean();

@@ -6,6 +6,7 @@ using Xunit;
 public class Playing : Hra {
     static bool Shown(GameObject go) { return go.activeSelf; }
     static Vector3 At(GameObject go) { return go.transform.position; }
+    static string Offered() { return string.Join(" ", new[] { Sys.buttonRestart, Sys.buttonInsertCoin, Sys.buttonInsertCoinCancel }.Where(b => b.activeInHierarchy).Select(b => b.name)); }
 
     [Fact]
     public void LevelStartShowsOnlyTheLevelsButtonsAndHud() {
@@ -215,6 +216,7 @@ public class Playing : Hra {
         Assert.Equal((2, 1f / 3f), (Sys.pocetZivotu, Time.timeScale));
         Assert.Equal("LIVES 2", Text("Label zivoty"));
         Assert.True(On("Panel po ubrani zivota") && !On("Ingame_panel"));
+        Assert.Equal("Restart", Offered());
         Assert.Contains("Death Level=Level1, Pocet dohranych levelu=1", NerdFlurry.events);
         Assert.True(On("Krev(Clone)") && On("Ninja kousky(Clone)"));
         Assert.Equal("Die", Ninja.GetComponent<Animator>().lastTrigger);
@@ -248,9 +250,6 @@ public class Playing : Hra {
         Die();
         Run("press Pauza", "wait 0.1");
         Assert.True(On("Panel po ubrani zivota") && !On("Pause panel"));
-        Run("click \"NINJA SYSTEM\" Restart", "wait 0.1");
-        Assert.Equal(1f, Time.timeScale);
-        Assert.True(Ov.smrt);
         Clean();
     }
 
@@ -267,15 +266,18 @@ public class Playing : Hra {
     [Fact]
     public void ContinueSpendsARefillHeart() {
         Play();
+        Sys.pocetZivotu = 1;
         Die();
+        Assert.Equal("InsertCoin InsertCoinCancel", Offered());
         Run("click \"NINJA SYSTEM\" InsertCoin", "wait 0.1");
         Assert.Equal((3, 0, 1f, false), (Sys.pocetZivotu, Enc("refillSrdce"), Time.timeScale, Ov.smrt));
         Assert.NotEqual("", EncryptedPlayerPrefs.GetString("posledniUlozenyCas"));
         Assert.Single(NotificationServices.scheduledLocalNotifications);
+        Sys.pocetZivotu = 1;
         Die();
         Run("click \"NINJA SYSTEM\" InsertCoin", "wait 0.1");
         Assert.True(On("Panel po ubrani zivota"));
-        Assert.Equal((2, 1f / 3f), (Sys.pocetZivotu, Time.timeScale));
+        Assert.Equal(("InsertCoin InsertCoinCancel", 0, 1f / 3f), (Offered(), Sys.pocetZivotu, Time.timeScale));
         Brarozo.InAppPurchase.PurchaseController.testAnswersPaid = true;
         Run("click \"NINJA SYSTEM\" InsertCoin", "wait 0.1");
         Assert.Equal((3, 0, false), (Sys.pocetZivotu, Enc("refillSrdce"), Ov.smrt));

@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 public class HallOfFameServer {
     readonly TcpListener listener;
     readonly List<string> lines = new List<string>();
-    public int Port { get; private set; }
 
     public HallOfFameServer(int port) {
         listener = new TcpListener(IPAddress.Loopback, port);
@@ -20,9 +19,8 @@ public class HallOfFameServer {
 
     public int Start() {
         listener.Start();
-        Port = ((IPEndPoint)listener.LocalEndpoint).Port;
         Task.Run(Accept);
-        return Port;
+        return ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
     public void Stop() {

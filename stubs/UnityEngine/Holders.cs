@@ -25,14 +25,13 @@ namespace UnityEngine {
     public class Animator : Behaviour {
         public float speed = 1f;
         public string lastTrigger;
-        public Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, string> events = new Dictionary<string, string>();
 
         /// <summary>For the host: the method that the clip started by this trigger calls as its
         /// animation event.</summary>
         public void AddEvent(string trigger, string methodName) { events[trigger] = methodName; }
 
-        public void SetFloat(string name, float value) { floats[name] = value; }
+        public void SetFloat(string name, float value) { }
 
         public void SetTrigger(string name) {
             lastTrigger = name;
@@ -141,8 +140,8 @@ namespace UnityEngine.SocialPlatforms {
         void ShowLeaderboardUI();
     }
 
-    /// <summary>Sign-in answers success with the host's user name; keeps the scores and
-    /// achievements it was sent, and its Show calls print them.</summary>
+    /// <summary>Sign-in succeeds only while a user is signed in on the device (the host's user
+    /// name); keeps the scores and achievements it was sent, and its Show calls print them.</summary>
     public class Local : ISocialPlatform, ILocalUser {
         public List<string> scores = new List<string>();
         public List<string> achievements = new List<string>();
@@ -153,8 +152,8 @@ namespace UnityEngine.SocialPlatforms {
         public bool authenticated { get; private set; }
 
         public void Authenticate(Action<bool> callback) {
-            authenticated = true;
-            callback(true);
+            authenticated = !string.IsNullOrEmpty(Host.userName);
+            callback(authenticated);
         }
 
         public void ReportScore(long score, string board, Action<bool> callback) {

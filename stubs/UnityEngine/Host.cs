@@ -104,7 +104,7 @@ namespace UnityEngine {
         public static float axis;
         public static int touchCount;
         public static string[] joysticks = new string[0];
-        public static string userName = "Player";
+        public static string userName;
         public static bool quit;
         public static List<string> opened = new List<string>();
         public static List<string> errors = new List<string>();
@@ -209,13 +209,7 @@ namespace UnityEngine {
         /// <summary>Calls a script's method by name, private ones too, as Unity does; an exception is
         /// printed with its stack and the frame goes on.</summary>
         internal static object Call(Component target, string name, object argument = null) {
-            Type type = target.GetType();
-            if (!methods.TryGetValue((type, name), out MethodInfo method)) {
-                for (Type t = type; method == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
-                methods[(type, name)] = method;
-            }
+            MethodInfo method = Method(target, name);
             if (method == null) return null;
             try {
                 return method.Invoke(target, method.GetParameters().Length == 1 ? new[] { argument } : null);
@@ -223,6 +217,18 @@ namespace UnityEngine {
                 Error(e.InnerException);
                 return null;
             }
+        }
+
+        /// <summary>The script's method of that name that a message reaches, or null.</summary>
+        internal static MethodInfo Method(Component target, string name) {
+            Type type = target.GetType();
+            if (!methods.TryGetValue((type, name), out MethodInfo method)) {
+                for (Type t = type; method == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
+                methods[(type, name)] = method;
+            }
+            return method;
         }
 
         internal static void Error(Exception e) {
@@ -249,7 +255,7 @@ namespace UnityEngine {
             axis = 0f;
             touchCount = 0;
             joysticks = new string[0];
-            userName = "Player";
+            userName = null;
             quit = false;
             opened.Clear();
             errors.Clear();

@@ -25,11 +25,6 @@ namespace UnityEngine {
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original) {
-            GameObject source = original as GameObject ?? ((Component) original).gameObject;
-            return Instantiate(original, source.transform.position, source.transform.rotation);
-        }
-
         /// <summary>Clones the object's GameObject with its children and components; references
         /// inside the cloned hierarchy point to the clone's own. Awake runs on the clone at once.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
@@ -118,7 +113,6 @@ namespace UnityEngine {
         public int layer;
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) {
             this.name = name;
             transform = (Transform) Attach(new Transform());
@@ -169,9 +163,12 @@ namespace UnityEngine {
         public static GameObject FindWithTag(string tag) { return Host.Objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
-        /// <summary>Calls that method on each of the object's scripts, as an NGUI button does.</summary>
+        /// <summary>Calls that method on each of the object's scripts, as an NGUI button does; says
+        /// so when none of them has it.</summary>
         public void SendMessage(string methodName) {
-            foreach (MonoBehaviour b in GetComponents<MonoBehaviour>()) Host.Call(b, methodName);
+            MonoBehaviour[] receivers = GetComponents<MonoBehaviour>().Where(b => Host.Method(b, methodName) != null).ToArray();
+            if (receivers.Length == 0) Debug.Log("SendMessage " + methodName + " has no receiver!");
+            foreach (MonoBehaviour b in receivers) Host.Call(b, methodName);
         }
     }
 
