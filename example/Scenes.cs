@@ -454,8 +454,10 @@ public static class Scenes {
         e.klice = new[] { key };
     }
 
-    // Autorun over traps: a hammer and a mover set off by triggers, a one-way mover that stops when
-    // the ninja dies, a falling floor, turrets with a slower, and props.
+    // Autorun over traps, each passed by a jump at its time: a hammer that its trigger drops just
+    // ahead of the ninja, a mover set off by a trigger that hits a jump under it, a falling floor
+    // over the gap, a turret's low shot that a slower holds back, a bouncing star that lands and
+    // slides at the ninja; a one-way mover that stops when the ninja dies, and props.
     static void BuildLevel2() {
         var e = Level(-0.5f, 2.85f, 0, B.Skok, B.Drep);
         e.autorun = true;
@@ -466,13 +468,13 @@ public static class Scenes {
         Box(floor, 0.28f, 0.2f);
         Art(floor);
         Body(floor, true);
-        Add<Propadliste>(floor).casDrzeni = 0.8f;
+        Add<Propadliste>(floor).casDrzeni = 0.2f;
 
-        var trigger = Obj("spoustec kladiva", null, 0.4f, 0.2f);
+        var trigger = Obj("spoustec kladiva", null, 0.3f, 0.2f);
         Box(trigger, 0.05f, 0.4f, true);
         Art(trigger);
         var hammerTrigger = Add<Spoustec>(trigger);
-        var hammer = Obj("kladivo", null, -0.2f, 0.5f);
+        var hammer = Obj("kladivo", null, 0.63f, 0.5f);
         Art(hammer);
         Body(hammer, true);
         Box(hammer, 0.1f, 0.1f);
@@ -490,15 +492,15 @@ public static class Scenes {
         Add<PosunVeci>(mover, p => { p.cilovaPozice = new Vector2(0.8f, 0.9f); p.rychlostPosunu = 1f; p.pocetPosunu = 2; p.enabled = false; });
         Add<SpoustecPosunuVeci>(mover).spoustec = Add<Spoustec>(trigger2);
 
-        var turret = Obj("strilna", null, 2.4f, 0.55f);
+        var turret = Obj("strilna", null, 2.3f, 0.05f);
         Art(turret);
-        Add<Strilna>(turret, t => { t.typStrely = Strilna.TypStrely.Hvezdice; t.smerStrely = Strileni.SmerStrely.Doleva; t.rychlostStrely = 1f; t.prvniVystrel = 0.5f; t.jakCastoStrili = 3f; });
-        var slower = Obj("zpomalovac", null, 1.8f, 0.55f);
+        Add<Strilna>(turret, t => { t.typStrely = Strilna.TypStrely.Hvezdice; t.smerStrely = Strileni.SmerStrely.Doleva; t.rychlostStrely = 1f; t.prvniVystrel = 0.5f; t.jakCastoStrili = 4f; });
+        var slower = Obj("zpomalovac", null, 1.8f, 0.05f);
         Box(slower, 0.3f, 0.3f, true);
-        Add<Zpomalovac>(slower);
-        var turret2 = Obj("strilna odraziva", null, -0.35f, 0.6f);
+        Add<Zpomalovac>(slower).jakDlouhoZpomalovat = 2.2f;
+        var turret2 = Obj("strilna odraziva", null, 2.6f, 0.6f);
         Art(turret2);
-        Add<Strilna>(turret2, t => { t.typStrely = Strilna.TypStrely.HvezdiceOdraziva; t.smerStrely = Strileni.SmerStrely.Nahoru; t.rychlostStrely = 0.5f; t.prvniVystrel = 1f; t.jakCastoStrili = 4f; });
+        Add<Strilna>(turret2, t => { t.typStrely = Strilna.TypStrely.HvezdiceOdraziva; t.smerStrely = Strileni.SmerStrely.Nahoru; t.rychlostStrely = 0.5f; t.prvniVystrel = 3.4f; t.jakCastoStrili = 4f; });
 
         var oneWay = Obj("posouvac tam", null, -0.4f, 0.75f);
         Art(oneWay);
@@ -576,8 +578,8 @@ public static class Scenes {
         });
     }
 
-    // The hell level (build index 61, PlayDebug): a heart, a rope to hang on, a spear catcher
-    // beyond the right edge; its exit gives a life back.
+    // The hell level (build index 61, PlayDebug): a heart, a rope to hang on, spikes to jump, a
+    // spear catcher before the exit (a caught spear is ground); its exit gives a life back.
     static void BuildPeklo() {
         var e = Level(-0.5f, 2.35f, 3, B.SmerLevy, B.SmerPravy, B.Skok, B.Ostep, B.Chytit);
         e.pekelnyLevel = true;
@@ -591,7 +593,11 @@ public static class Scenes {
         Box(rope, 0.05f, 0.4f, true);
         Add<Animator>(rope);
         Add<Lano>(rope).rychlostLana = 1f;
-        var catcher = Obj("chytac ostepu", null, 2.6f, 0.1f);
+        var spike = Obj("bodce", null, 1.45f, 0.025f);
+        Art(spike);
+        Box(spike, 0.06f, 0.05f, true);
+        Add<ZabijNaDotek>(spike);
+        var catcher = Obj("chytac ostepu", null, 1.8f, 0.1f);
         Box(catcher, 0.1f, 0.3f, true);
         Add<ChytacOstepu>(catcher);
     }

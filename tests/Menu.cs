@@ -88,13 +88,22 @@ public class Menu : Hra {
 
     [Fact]
     public void PlayDebugStartsLevel61AndReplaysIt() {
+        Start("--scene", "Level2");
+        Run("wait 0.2");
+        Assert.Equal((6, 1), (Application.loadedLevel, PlayerPrefs.GetInt("debugMode")));
+        Assert.True(On("HUDBA") && On("UI Root") && Ninja != null);
         Start();
         Run("click MENU PlayDebug", "wait 0.5");
         Assert.Equal((61, 1), (Application.loadedLevel, PlayerPrefs.GetInt("debugMode")));
         Assert.NotNull(Ninja);
         Assert.True(On("HUDBA") && On("UI Root"));
-        Run("click \"NINJA SYSTEM\" TutorialVypni", "axis 1", "wait 3");
+        Run("click \"NINJA SYSTEM\" TutorialVypni", "axis 1", "wait 1.25", "press Jump", "wait 1.75");
         Assert.Equal((61, 4), (Application.loadedLevel, Sys.pocetZivotu));
+        Sys.pocetZivotu = 1;
+        Run("click \"NINJA SYSTEM\" TutorialVypni", "wait 2");
+        Assert.True(Ov.smrt);
+        Run("click \"NINJA SYSTEM\" InsertCoin", "wait 0.1");
+        Assert.Equal((61, 3, false), (Application.loadedLevel, Sys.pocetZivotu, Ov.smrt));
         Clean();
     }
 

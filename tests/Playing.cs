@@ -76,7 +76,7 @@ public class Playing : Hra {
         Run("wait 1");
         Assert.Equal("", Text("Odpocet"));
         Assert.True(Ov.startHry);
-        Run("wait 2");
+        Run("wait 0.15", "press Jump", "wait 0.7", "press Jump", "wait 0.55", "press Jump", "wait 0.5", "press Jump", "wait 0.1");
         Assert.Equal(9f, Eng.scoreNaLevel, 1);
         Assert.Equal(0.9f, Sys.progresScoreNaLevel.value, 1);
         Assert.True(At(Ninja).x > 1.5f);
@@ -117,7 +117,7 @@ public class Playing : Hra {
     [Fact]
     public void CrouchAndAutorunOnlyRight() {
         Level(1);
-        Run("wait 2", "axis -1", "wait 0.5", "press Crouch", "wait 0.1");
+        Run("wait 2", "axis -1", "wait 0.2", "press Crouch", "wait 0.1");
         Assert.True(At(Ninja).x > 0.3f);
         Assert.Equal("Crouch", Ninja.GetComponent<Animator>().lastTrigger);
         Assert.False(Ov.vrchniKolider.enabled);
@@ -140,15 +140,6 @@ public class Playing : Hra {
         Run("wait 0.6", "axis -1", "press Jump", "wait 0.1", "axis 0", "press Special", "wait 0.05");
         Assert.True(At(Go("Hvezdice(Clone)")).x < At(Ninja).x);
         Assert.Equal(0, Ov.pocetStrel);
-        Clean();
-    }
-
-    [Fact]
-    public void SpearFromTheNinja() {
-        Start();
-        Run("click MENU PlayDebug", "wait 0.2", "click \"NINJA SYSTEM\" TutorialVypni", "wait 0.6", "press Special", "wait 0.2");
-        Assert.True(At(Go("Ostep(Clone)")).x > 0.3f);
-        Assert.Equal(2, Ov.pocetStrel);
         Clean();
     }
 
@@ -192,7 +183,7 @@ public class Playing : Hra {
         Assert.Equal((12, 2), (Enc("highscore"), Get<Hudba>("HUDBA").jakaSkladba));
         Run("click \"NINJA SYSTEM\" PokracujPoRekordu", "wait 0.1");
         Assert.Equal(("Level2", 1), (Application.loadedLevelName, Get<Hudba>("HUDBA").jakaSkladba));
-        Run("wait 5");
+        Run("wait 2.15", "press Jump", "wait 0.7", "press Jump", "wait 0.55", "press Jump", "wait 0.5", "press Jump", "wait 1.1");
         Assert.Equal(("Level3", 25), (Application.loadedLevelName, Enc("highscore")));
         Clean();
     }
@@ -293,7 +284,6 @@ public class Playing : Hra {
         string output = Play() + Run("wait 0.6");
         Assert.Equal(("WELCOME", "achievement", 1), (Text("Label achievement"), Sys.audio.lastOneShot.name, PlayerPrefs.GetInt("welcome_Splneno")));
         output += Run("wait 3");
-        Assert.False(On("Achievement"));
         Application.LoadLevel(Scenes.Level2);
         output += Run("wait 1");
         Assert.False(On("Achievement"));

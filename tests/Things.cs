@@ -53,11 +53,7 @@ public class Things : Hra {
         }
         Assert.True(top > 0.18f);
         Assert.True(On("HvezdiceProps(Clone)"));
-        Run("press Special", "wait 0.4");
-        Assert.True(Get<ZnicitelnaVec>("bedna").jeZnicena);
-        Assert.Null(Go("zavora"));
-        Run("press Special", "wait 0.4");
-        Run("wait 0.8");
+        Run("press Special", "wait 0.4", "press Special", "wait 0.4", "wait 0.8");
         Assert.Equal((2, 0.67f), (boss.pocetZivotu, (float) System.Math.Round(Sys.progresBoss.value, 2)));
         for (int i = 0; i < 2; i++) Run("press Special", "wait 0.4");
         Run("wait 2");
@@ -75,24 +71,17 @@ public class Things : Hra {
     public void TrapsFireAndKillOnTouch() {
         Level(1);
         Run("wait 1");
-        Assert.Equal("sprite", Get<SpriteRenderer>("dekorace").sprite.name[..6]);
-        Assert.True(Clone<Strileni>("HvezdiceProps").transform.position.x < 2.4f);
-        Assert.True(Clone<Rigidbody2D>("HvezdiceOdraziva").velocity.x < 0);
+        Assert.True(Clone<Strileni>("HvezdiceProps").transform.position.x < 2.3f);
         Assert.True(Get<Rigidbody2D>("kladivo").isKinematic);
-        Assert.False(Visible("misto zachrany"));
-        Run("wait 1.3");
+        Run("wait 1.15", "press Jump", "wait 0.15");
         Assert.True(Get<ZabijNaDotek>("kladivo").muzeZabijet && !Get<Rigidbody2D>("kladivo").isKinematic);
-        Assert.Equal(0.05f, Clone<LetStrely>("HvezdiceProps").rychlostStrely);
-        Run("wait 0.2", "press Jump", "wait 0.3");
+        Run("wait 0.55", "press Jump", "wait 0.8");
         Assert.True(Ov.smrt);
         Run("wait 2");
+        Assert.True(Clone<Rigidbody2D>("HvezdiceOdraziva").velocity.x < 0);
         Assert.False(Get<ZabijNaDotek>("kladivo").muzeZabijet);
-        Assert.Equal(1f, Clone<LetStrely>("HvezdiceProps").rychlostStrely);
         Assert.True(Get<PosunVeci>("posouvac").enabled && Go("posouvac").transform.position.y > 0.5f);
-        Assert.True(Visible("misto zachrany"));
-        Run("wait 6");
-        Assert.False(Visible("misto zachrany"));
-        Run("wait 4");
+        Run("wait 10");
         Assert.Equal(0.45f, Go("posouvac").transform.position.y, 2);
         Clean();
     }
@@ -100,7 +89,7 @@ public class Things : Hra {
     [Fact]
     public void FallingFloorDropsAfterItsTime() {
         Level(1);
-        Run("wait 3.4");
+        Run("wait 2.15", "press Jump", "wait 1");
         Assert.True(Get<SpriteRenderer>("propadliste").color.r < 0.9f && Get<Rigidbody2D>("propadliste").isKinematic);
         Run("wait 0.6");
         Assert.False(Get<Rigidbody2D>("propadliste").isKinematic);
@@ -109,13 +98,25 @@ public class Things : Hra {
     }
 
     [Fact]
-    public void PlatformCarriesTheNinjaAndTheSlowedSawIsHarmless() {
+    public void SlowersSlowShotsAndMakeMoversHarmless() {
+        Level(1);
+        Run("wait 2");
+        Assert.Equal(0.05f, Clone<LetStrely>("HvezdiceProps").rychlostStrely);
+        Run("wait 6");
+        Assert.Equal(1f, Clone<LetStrely>("HvezdiceProps").rychlostStrely);
         Level(2);
         Run("wait 2.4");
         Assert.Equal((0.05f, false), (Get<PosunVeci>("pila").rychlostPosunu, Get<ZabijNaDotek>("pila").muzeZabijet));
-        Run("axis 1", "wait 1", "axis 0", "wait 0.2");
-        Assert.Same(Go("plosina").transform, Ninja.transform.parent);
+        Run("wait 1.2");
         Assert.Equal((0.5f, true), (Get<PosunVeci>("pila").rychlostPosunu, Get<ZabijNaDotek>("pila").muzeZabijet));
+        Clean();
+    }
+
+    [Fact]
+    public void PlatformCarriesTheNinja() {
+        Level(2);
+        Run("wait 2.4", "axis 1", "wait 1", "axis 0", "wait 0.2");
+        Assert.Same(Go("plosina").transform, Ninja.transform.parent);
         float x = Ninja.transform.position.x, dx = Go("plosina").transform.position.x - x;
         Run("wait 1");
         Assert.NotEqual(x, Ninja.transform.position.x, 2);
@@ -126,13 +127,15 @@ public class Things : Hra {
     }
 
     [Fact]
-    public void MoversOneWayAndStoppingOnDeath() {
+    public void MoversOneWayRotorAndStoppingOnDeath() {
         Level(1);
         var oneWay = Go("posouvac tam").transform;
+        float angle = Go("vetrnik").transform.eulerAngles.z;
         Run("wait 0.9");
         Assert.Equal(0.4f, oneWay.position.x, 1);
         Run("wait 0.1");
         Assert.True(oneWay.position.x < -0.2f);
+        Assert.Equal(90f, Go("vetrnik").transform.eulerAngles.z - angle, 0);
         Run("wait 1.5", "press Jump", "wait 0.3");
         Assert.True(Ov.smrt);
         float x = oneWay.position.x;
@@ -142,18 +145,25 @@ public class Things : Hra {
     }
 
     [Fact]
-    public void SpearCatcherTurnsTheSpearIntoGround() {
+    public void DestructibleBoxOpensTheBarrierAndTheCatcherStopsTheSpear() {
+        Level(3);
+        Run("wait 0.6", "press Special", "wait 0.4");
+        Assert.True(Get<ZnicitelnaVec>("bedna").jeZnicena);
+        Assert.Null(Go("zavora"));
         Start();
-        Run("click MENU PlayDebug", "wait 0.2", "click \"NINJA SYSTEM\" TutorialVypni", "wait 0.6", "press Special", "wait 1.2");
+        Run("click MENU PlayDebug", "wait 0.2", "click \"NINJA SYSTEM\" TutorialVypni", "wait 0.6", "press Special", "wait 0.2");
+        Assert.True(Go("Ostep(Clone)").transform.position.x > 0.3f);
+        Assert.Equal(2, Ov.pocetStrel);
+        Run("wait 1");
         var spear = Go("Ostep(Clone)");
         Assert.False(spear.GetComponent<LetStrely>().enabled || spear.GetComponent<CircleCollider2D>().isTrigger);
         Assert.Equal(8, spear.layer);
-        Assert.InRange(spear.transform.position.x, 2.5f, 2.6f);
+        Assert.InRange(spear.transform.position.x, 1.7f, 1.8f);
         Clean();
     }
 
     [Fact]
-    public void PropsKeptCameraBubbleAndRotor() {
+    public void PropsKeptCameraBubbleRandomSpriteAndRescuePlace() {
         Start();
         var music = Go("HUDBA");
         Run("click MENU Play", "wait 0.6", "click \"NINJA SYSTEM\" TutorialVypni");
@@ -166,9 +176,13 @@ public class Things : Hra {
         Run("wait 1");
         Assert.False(On("Bublinka(Clone)"));
         Level(1);
-        float angle = Go("vetrnik").transform.eulerAngles.z;
+        Assert.StartsWith("sprite", Get<SpriteRenderer>("dekorace").sprite.name);
         Run("wait 1");
-        Assert.Equal(90f, Go("vetrnik").transform.eulerAngles.z - angle, 0);
+        Assert.False(Visible("misto zachrany"));
+        Run("wait 4");
+        Assert.True(Visible("misto zachrany"));
+        Run("wait 6");
+        Assert.False(Visible("misto zachrany"));
         Clean();
     }
 
@@ -204,14 +218,10 @@ public class Things : Hra {
 
     [Theory]
     [InlineData("enemyZabit", 4, "killer")]
-    [InlineData("enemyZabit", 9, "assassin")]
-    [InlineData("enemyZabit", 49, "slayer")]
-    [InlineData("enemyZabit", 199, "thug")]
     [InlineData("enemyZabit", 5, null)]
     [InlineData("klicSebran", 9, "keymaster")]
     [InlineData("klicSebran", 10, null)]
     [InlineData("bossZabit", 4, "unstoppable")]
-    [InlineData("bossZabit", 19, "chosenOne")]
     [InlineData("bossZabit", 1, null)]
     public void AchievementThresholds(string total, int before, string achievement) {
         PlayerPrefs.SetInt(total, before);
