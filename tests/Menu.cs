@@ -190,7 +190,7 @@ public class Menu : Hra {
         Assert.Equal("Bought", Price("Shop_5srdciNoAds"));
         Assert.Contains("Store Co koupil=com.elvomex.ninja.5hearts", NerdFlurry.events);
         Run("click MENU Shop_ObnovInappy", "wait 0.6");
-        Assert.Equal(5, Enc("pocetZivotuNaZacatku"));
+        Assert.Equal((5, 2), (Enc("pocetZivotuNaZacatku"), Enc("refillSrdce")));
         Clean();
     }
 
