@@ -129,7 +129,7 @@ public class Session {
         GameObject player = GameObject.FindWithTag("Player");
         if (GameObject.FindWithTag("Engine") != null)
             Line("things", on.Where(g => Drawn(g) && g != player && g.transform.root.GetComponent<DontDestroy>() == null)
-                .Select(g => g.name + " " + At(g) + (string.IsNullOrEmpty(g.GetComponent<SpriteRenderer>()?.sprite?.name) ? "" : " " + g.GetComponent<SpriteRenderer>().sprite.name)), " | ");
+                .Select(g => g.name + " " + At(g) + (g.GetComponent<SpriteRenderer>()?.sprite?.name is string sprite && sprite != "" ? " " + sprite : "")), " | ");
         if (player != null) Console.WriteLine("ninja " + At(player) + (player.GetComponent<Ovladani>().smrt ? " dead" : " alive"));
         if (run != null) Console.WriteLine("score " + run.score + " lives " + run.pocetZivotu + " level " + (run.jakyLevelHraju + 1) + " sound " + run.audio.lastOneShot?.name);
         if (Social.Active is UnityEngine.SocialPlatforms.Local social)

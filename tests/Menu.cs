@@ -53,14 +53,15 @@ public class Menu : Hra {
     [Fact]
     public void SettingsAreSavedAndShownAtNextStart() {
         string[] toggles = { "MusicToggle", "BloodToggle", "SmallControlsToggle", "EveryplayToggle" };
+        string Shown() { return string.Concat(toggles.Select(t => Get<UIToggle>(t).value ? 1 : 0)); }
         Start();
         Run("click MENU Info");
         foreach (string t in toggles) Run("click MENU " + t);
         Run("wait 0.1");
-        Assert.Equal("0011", string.Concat(toggles.Select(t => Get<UIToggle>(t).value ? 1 : 0)));
+        Assert.Equal("0011", Shown());
         Start();
         Run("click MENU Info", "wait 0.2");
-        Assert.Equal("0011", string.Concat(toggles.Select(t => Get<UIToggle>(t).value ? 1 : 0)));
+        Assert.Equal("0011", Shown());
         Assert.False(Get<AudioSource>("HUDBA").enabled);
         Assert.Equal(0, Get<ParticleSystem>("Krev 1").maxParticles);
         Run("click MENU Play", "wait 0.5");
