@@ -99,6 +99,11 @@ public class Session {
         return FormattableString.Invariant($"{p.x:F2},{p.y:F2}");
     }
 
+    static string Rot(GameObject g) {
+        float z = (g.transform.eulerAngles.z % 360f + 360f) % 360f;
+        return z == 0f ? "" : FormattableString.Invariant($" rot {z:F0}");
+    }
+
     static bool Drawn(GameObject g) {
         SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
         return sprite != null && sprite.enabled || g.GetComponent<ParticleSystem>() != null;
@@ -129,7 +134,7 @@ public class Session {
         GameObject player = GameObject.FindWithTag("Player");
         if (GameObject.FindWithTag("Engine") != null)
             Line("things", on.Where(g => Drawn(g) && g != player && g.transform.root.GetComponent<DontDestroy>() == null)
-                .Select(g => g.name + " " + At(g) + (g.GetComponent<SpriteRenderer>()?.sprite?.name is string sprite && sprite != "" ? " " + sprite : "")), " | ");
+                .Select(g => g.name + " " + At(g) + Rot(g) + (g.GetComponent<SpriteRenderer>()?.sprite?.name is string sprite && sprite != "" ? " " + sprite : "")), " | ");
         if (player != null) Console.WriteLine("ninja " + At(player) + (player.GetComponent<Ovladani>().smrt ? " dead" : " alive"));
         if (run != null) Console.WriteLine("score " + run.score + " lives " + run.pocetZivotu + " level " + (run.jakyLevelHraju + 1) + " sound " + run.audio.lastOneShot?.name);
         if (Social.Active is UnityEngine.SocialPlatforms.Local social)

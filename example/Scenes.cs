@@ -455,20 +455,24 @@ public static class Scenes {
     }
 
     // Autorun over traps, each passed by a jump at its time: a hammer that its trigger drops just
-    // ahead of the ninja, a mover set off by a trigger that hits a jump under it, a falling floor
-    // over the gap, a turret's low shot that a slower holds back, a bouncing star that lands and
-    // slides at the ninja; a one-way mover that stops when the ninja dies, and props.
+    // ahead of the ninja, a mover set off by a trigger that hits a jump made under it before it
+    // rises, a falling floor over a pit, a turret's low shot that a slower holds back, a bouncing
+    // star that lands and slides at the ninja; a one-way mover that stops when the ninja dies, and
+    // props.
     static void BuildLevel2() {
         var e = Level(-0.5f, 2.85f, 0, B.Skok, B.Drep);
         e.autorun = true;
-        Ground(-0.5f, 1.2f);
-        Ground(1.5f, 2.85f);
-        var floor = Obj("propadliste", null, 1.35f, -0.1f);
+        Ground(-0.5f, 1.4f);
+        Ground(1.8f, 2.85f);
+        var floor = Obj("propadliste", null, 1.6f, -0.1f);
         floor.layer = Host.layers["Zeme"];
-        Box(floor, 0.28f, 0.2f);
+        Box(floor, 0.38f, 0.2f);
         Art(floor);
         Body(floor, true);
         Add<Propadliste>(floor).casDrzeni = 0.2f;
+        var pit = Obj("propast", null, 1.6f, -0.8f);
+        Box(pit, 0.5f, 0.2f, true);
+        Add<ZabijNaDotek>(pit);
 
         var trigger = Obj("spoustec kladiva", null, 0.3f, 0.2f);
         Box(trigger, 0.05f, 0.4f, true);
@@ -485,11 +489,11 @@ public static class Scenes {
         var trigger2 = Obj("spoustec posunu", null, 0.8f, 0.2f);
         Box(trigger2, 0.05f, 0.4f, true);
         Art(trigger2);
-        var mover = Obj("posouvac", null, 0.8f, 0.45f);
+        var mover = Obj("posouvac", null, 1.1f, 0.45f);
         Art(mover);
         Box(mover, 0.1f, 0.1f, true);
         Add<ZabijNaDotek>(mover);
-        Add<PosunVeci>(mover, p => { p.cilovaPozice = new Vector2(0.8f, 0.9f); p.rychlostPosunu = 1f; p.pocetPosunu = 2; p.enabled = false; });
+        Add<PosunVeci>(mover, p => { p.cilovaPozice = new Vector2(1.1f, 0.9f); p.rychlostPosunu = 1f; p.pocetPosunu = 2; p.enabled = false; });
         Add<SpoustecPosunuVeci>(mover).spoustec = Add<Spoustec>(trigger2);
 
         var turret = Obj("strilna", null, 2.3f, 0.05f);
@@ -497,7 +501,7 @@ public static class Scenes {
         Add<Strilna>(turret, t => { t.typStrely = Strilna.TypStrely.Hvezdice; t.smerStrely = Strileni.SmerStrely.Doleva; t.rychlostStrely = 1f; t.prvniVystrel = 0.5f; t.jakCastoStrili = 4f; });
         var slower = Obj("zpomalovac", null, 1.8f, 0.05f);
         Box(slower, 0.3f, 0.3f, true);
-        Add<Zpomalovac>(slower).jakDlouhoZpomalovat = 2.2f;
+        Add<Zpomalovac>(slower).jakDlouhoZpomalovat = 2.5f;
         var turret2 = Obj("strilna odraziva", null, 2.6f, 0.6f);
         Art(turret2);
         Add<Strilna>(turret2, t => { t.typStrely = Strilna.TypStrely.HvezdiceOdraziva; t.smerStrely = Strileni.SmerStrely.Nahoru; t.rychlostStrely = 0.5f; t.prvniVystrel = 3.4f; t.jakCastoStrili = 4f; });

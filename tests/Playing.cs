@@ -76,7 +76,7 @@ public class Playing : Hra {
         Run("wait 1");
         Assert.Equal("", Text("Odpocet"));
         Assert.True(Ov.startHry);
-        Run("wait 0.15", "press Jump", "wait 0.7", "press Jump", "wait 0.55", "press Jump", "wait 0.5", "press Jump", "wait 0.1");
+        Run("wait 0.15", "press Jump", "wait 0.75", "press Jump", "wait 0.55", "press Jump", "wait 0.5", "press Jump", "wait 0.05");
         Assert.Equal(9f, Eng.scoreNaLevel, 1);
         Assert.Equal(0.9f, Sys.progresScoreNaLevel.value, 1);
         Assert.True(At(Ninja).x > 1.5f);
@@ -183,7 +183,7 @@ public class Playing : Hra {
         Assert.Equal((12, 2), (Enc("highscore"), Get<Hudba>("HUDBA").jakaSkladba));
         Run("click \"NINJA SYSTEM\" PokracujPoRekordu", "wait 0.1");
         Assert.Equal(("Level2", 1), (Application.loadedLevelName, Get<Hudba>("HUDBA").jakaSkladba));
-        Run("wait 2.15", "press Jump", "wait 0.7", "press Jump", "wait 0.55", "press Jump", "wait 0.5", "press Jump", "wait 1.1");
+        Run("wait 2.15", "press Jump", "wait 0.75", "press Jump", "wait 0.55", "press Jump", "wait 0.5", "press Jump", "wait 1.1");
         Assert.Equal(("Level3", 25), (Application.loadedLevelName, Enc("highscore")));
         Clean();
     }

@@ -89,11 +89,11 @@ public class Things : Hra {
     [Fact]
     public void FallingFloorDropsAfterItsTime() {
         Level(1);
-        Run("wait 2.15", "press Jump", "wait 1");
+        Run("wait 2.15", "press Jump", "wait 1.2");
         Assert.True(Get<SpriteRenderer>("propadliste").color.r < 0.9f && Get<Rigidbody2D>("propadliste").isKinematic);
-        Run("wait 0.6");
+        Run("wait 0.7");
         Assert.False(Get<Rigidbody2D>("propadliste").isKinematic);
-        Assert.True(Go("propadliste").transform.position.y < -0.12f);
+        Assert.True(Go("propadliste").transform.position.y < -0.12f && Ov.smrt);
         Clean();
     }
 
