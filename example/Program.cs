@@ -100,7 +100,7 @@ public class Session {
     }
 
     static string Rot(GameObject g) {
-        float z = (g.transform.eulerAngles.z % 360f + 360f) % 360f;
+        float z = (MathF.Round(g.transform.eulerAngles.z) % 360f + 360f) % 360f;
         return z == 0f ? "" : FormattableString.Invariant($" rot {z:F0}");
     }
 
