@@ -190,7 +190,8 @@ public class Boss : MonoBehaviour {
 
                 //Odstranim tez shuriken
                 Destroy(other.gameObject);
-            }else{
+            }
+            if(pocetZivotu<=0){
 
                 //Boss umren, je zasazen i poslednim shurikenem
                 smrt = true;

@@ -68,7 +68,7 @@ public class Engine : MonoBehaviour {
 
     /// <summary>
     /// Runs before Start, which depends on ninjaInstance being set here; if the "UI Root" branch is
-    /// taken, ninjaInstance stays null and Start would fail on it.
+    /// taken, ninjaInstance stays null, so the script is disabled and neither starts nor updates.
     /// </summary>
     void Awake() {
         // HUDBA is only present once InitMenu is loaded, so starting a level scene directly still
@@ -83,6 +83,7 @@ public class Engine : MonoBehaviour {
             PlayerPrefs.SetInt("debugMode", 1);
             Application.LoadLevel("Init");
             Application.LoadLevel(Application.loadedLevel);
+            enabled = false;
         } else {
             GameObject temp = GameObject.FindGameObjectWithTag("NinjaSystem");
             ninjaSystem = temp.GetComponent<NinjaSystem>();
@@ -355,7 +356,7 @@ public class Engine : MonoBehaviour {
             }
 
             // On these players the touch arrows are hidden whatever input is found.
-            if(Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer) {
+            if(Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer) {
                 if(tlacitko == ninjaSystem.buttonSmerLevy || tlacitko == ninjaSystem.buttonSmerPravy) {
                     NGUITools.SetActive(tlacitko, false);
                 }

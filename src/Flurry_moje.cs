@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class Flurry_moje : MonoBehaviour {
 	
-	private NerdFlurry mNerdFlurry;
+	private static NerdFlurry mNerdFlurry;
 	/// <summary>
 	/// Static, so only the first instance across scene loads starts a session.
 	/// </summary>
@@ -15,7 +15,7 @@ public class Flurry_moje : MonoBehaviour {
 		if (!flurryInit) {
 			flurryInit=true;
 			mNerdFlurry = new NerdFlurry();
-			// A session starts only on Android or iOS. Other platforms never create mNerdFlurry.
+			// A session starts only on Android or iOS.
 			if(Application.platform==RuntimePlatform.Android)
 			{
 				mNerdFlurry.StartSession(FLURRY_API_KEY_ANDROID);
@@ -30,8 +30,8 @@ public class Flurry_moje : MonoBehaviour {
 
 	void OnApplicationQuit()
 	{
-		// Only the Windows editor is excluded here. mNerdFlurry is set only on the instance that
-		// started the session.
+		// Only the Windows editor is excluded here. mNerdFlurry is static, so every instance logs
+		// to the one made with the session.
 		if (Application.platform != RuntimePlatform.WindowsEditor) {
 			mNerdFlurry.EndSession();
 		}

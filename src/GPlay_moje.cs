@@ -90,12 +90,15 @@ public class GPlay_moje : MonoBehaviour {
 		// Signs in on demand, waits, then sends the score before opening the chosen UI. Only
 		// "Skore" and "Achievmenty" show anything.
 		if (!prihlasen) {
+			prihlaseniSelhalo = false;
 			PrihlasDoGPlus ();
 			print ("Nebylo prihlaseno, prihlasuji");
 		}
-		while(!prihlasen) {
+		// A failed sign-in ends the wait, and nothing is shown.
+		while(!prihlasen && !prihlaseniSelhalo) {
 			yield return new WaitForSeconds (0.5f);
 		}	                         
+		if (!prihlasen) yield break;
 		StartCoroutine (PosliSkore ());
 
 		if (jakaTabulka == "Skore") {

@@ -4,6 +4,7 @@ using System.Collections;
 public class GameCenterManager : MonoBehaviour {
 
     public static bool prihlasen;
+    static bool prihlaseniSelhalo;
 
     bool skorePoslano;
 
@@ -18,6 +19,7 @@ public class GameCenterManager : MonoBehaviour {
     void PrihlasDoGameCenter() {
         Social.localUser.Authenticate((bool success) => {
             prihlasen = success;
+            prihlaseniSelhalo = !success;
             if(prihlasen) {
                 MenuSystem.jmenoHrace = Social.localUser.userName;
                 PosliSkore();
@@ -42,11 +44,14 @@ public class GameCenterManager : MonoBehaviour {
 
     IEnumerator ZobrazGameCenterCekej(string jakaTabulka) {
         if(!prihlasen) {
+            prihlaseniSelhalo = false;
             PrihlasDoGameCenter();
         }
-        while(!prihlasen) {
+        //neuspesne prihlaseni ukonci cekani a nic se nezobrazi
+        while(!prihlasen && !prihlaseniSelhalo) {
             yield return new WaitForSeconds(0.5f);
         }
+        if(!prihlasen) yield break;
         PosliSkore();
 
         if(jakaTabulka == "Skore") {

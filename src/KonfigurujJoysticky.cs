@@ -47,7 +47,7 @@ public class KonfigurujJoysticky : MonoBehaviour {
     }
 
     void AktivacePanelu() {
-        if(zapniPanely.Length > 0) {
+        if((shield || gamepad) && zapniPanely.Length > 0) {
             foreach(GameObject panel in zapniPanely) {
                 NGUITools.SetActive(panel, true);
             }

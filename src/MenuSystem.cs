@@ -100,10 +100,13 @@ public class MenuSystem : MonoBehaviour{
 		NactiInAppyGUIsKontrolou();
 
 		//vypne ostatni skladby
-		GameObject.Find("HUDBA").GetComponent<AudioSource>().Stop();
+		// On the first start HUDBA is still loading with InitMenu, and its new Hudba starts on track
+		// 0 by itself.
+		GameObject hudba = GameObject.Find("HUDBA");
+		if (hudba!=null) hudba.GetComponent<AudioSource>().Stop();
 
 		// Track 0 is the menu music. Play switches it to 1 before loading the game.
-		GameObject.Find("HUDBA").GetComponent<Hudba>().jakaSkladba = 0;
+		if (hudba!=null) hudba.GetComponent<Hudba>().jakaSkladba = 0;
 		
 		NastavCoinLabel();
 		
@@ -126,6 +129,8 @@ public class MenuSystem : MonoBehaviour{
 			if (EncryptedPlayerPrefs.GetInt("refillSrdce")==0)	
 			{
 				EncryptedPlayerPrefs.SetString("posledniUlozenyCas",DateTime.Now.ToString());
+				posledniUlozenyCas=DateTime.Now;
+				InvokeRepeating("PridavaniCoinu",1f,5f);
 				Notifikace.NastavNotifikaci();
 				print("Neni ulozeny cas a nemam zadny refill, ukladam cas");
 			}
@@ -293,11 +298,12 @@ public class MenuSystem : MonoBehaviour{
 	{
 		wallText.text = string.Empty;
 		
-		System.Net.WebClient wc = new System.Net.WebClient();
 		// The current time is added to the query so each request has a new URL and a cached copy
-		// is not reused.
-		byte[] fileData = wc.DownloadData("http://wall.example/halloffame/messages.txt?t="+System.DateTime.Now);
-		string data = System.Text.Encoding.UTF8.GetString(fileData);
+		// is not reused. Without network the wall stays empty.
+		WWW www = new WWW("http://wall.example/halloffame/messages.txt?t="+System.DateTime.Now);
+		yield return www;
+		if(www.error != null) {print("Wall nejde nacist: " + www.error); yield break;}
+		string data = www.text;
 		string[] radky = data.Split('\n');
 		int cisloRadku = 1;
         foreach(string radek in radky)
@@ -532,10 +538,9 @@ public class MenuSystem : MonoBehaviour{
 
 		// Removing marks never makes the text longer, so a buffer of the decomposed length is
 		// enough. cnt counts the characters kept.
+		text = text.Normalize(System.Text.NormalizationForm.FormD);
 		char[] buf = new char[text.Length];
 		int cnt = 0;
-
-		text = text.Normalize(System.Text.NormalizationForm.FormD);
 
 		for (int i = 0; i < text.Length; i++) {
 			char c = text[i];

@@ -26,7 +26,7 @@ public class ZnicitelnaVec : MonoBehaviour
     {
         if (other.tag == "Hvezdice")
         {
-            ninjaSystem.InstancujBublinku(tr, Bublinka.TypBublinky.Zniceni, 0f);
+            if (ninjaSystem != null) ninjaSystem.InstancujBublinku(tr, Bublinka.TypBublinky.Zniceni, 0f);
 
             // ReagujPoZniceni watches this flag. The hit makes the object dynamic, pushes it right
             // and consumes the star.

@@ -5,11 +5,11 @@ using System.Collections;
 
 public class Zpomalovac : MonoBehaviour
 {
-    private float puvodniRychlost;
     public float jakDlouhoZpomalovat = 1f;
 
     /// <summary>
-    /// Slows tagged shots to 0.05 for jakDlouhoZpomalovat seconds, then restores their speed.
+    /// Slows tagged shots to 0.05 for jakDlouhoZpomalovat seconds, then restores their speed. A shot
+    /// that is still slowed keeps its first slowdown.
     /// </summary>
     void OnTriggerEnter2D(Collider2D other)
     {
@@ -18,13 +18,13 @@ public class Zpomalovac : MonoBehaviour
             // Shots with these tags need a LetStrely component.
             LetStrely provadenyLetZpomal = other.gameObject.GetComponent<LetStrely>();
 
-            puvodniRychlost = provadenyLetZpomal.rychlostStrely;
+            if (provadenyLetZpomal.rychlostStrely == 0.05f) return;
 
-            StartCoroutine(Zpomal(provadenyLetZpomal));
+            StartCoroutine(Zpomal(provadenyLetZpomal, provadenyLetZpomal.rychlostStrely));
         }
     }
 
-    IEnumerator Zpomal(LetStrely letStrely)
+    IEnumerator Zpomal(LetStrely letStrely, float puvodniRychlost)
     {
         letStrely.rychlostStrely = 0.05f;
         yield return new WaitForSeconds(jakDlouhoZpomalovat);

@@ -4,10 +4,8 @@ using System.Collections;
 [RequireComponent(typeof(BoxCollider2D))]
 public class ZpomalovacPosunuVeci : MonoBehaviour {
 
-    private float puvodniRychlost;
     public float jakDlouhoZpomalovat = 1f;
     private float pocitadlo;
-    private ZabijNaDotek zabijNaDotek;
 	
     void Update()
     {
@@ -22,22 +20,18 @@ public class ZpomalovacPosunuVeci : MonoBehaviour {
 
             PosunVeci provadenyPosun = other.gameObject.GetComponent<PosunVeci>();
 
-            if (provadenyPosun != null) //jde zpomalovat, existuje
+            // A mover that is still slowed keeps its first slowdown.
+            if (provadenyPosun != null && provadenyPosun.rychlostPosunu != 0.05f) //jde zpomalovat, existuje
             {
-                if (zabijNaDotek == null)
-                {
-                    // The mover needs a ZabijNaDotek as well, since Zpomal uses it.
-                    zabijNaDotek = other.gameObject.GetComponent<ZabijNaDotek>();
-                }
+                // The mover needs a ZabijNaDotek as well, since Zpomal uses it.
+                ZabijNaDotek zabijNaDotek = other.gameObject.GetComponent<ZabijNaDotek>();
 
-                puvodniRychlost = provadenyPosun.rychlostPosunu;
-
-                StartCoroutine(Zpomal(provadenyPosun));
+                StartCoroutine(Zpomal(provadenyPosun, provadenyPosun.rychlostPosunu, zabijNaDotek));
             }
         }
     }
 
-    IEnumerator Zpomal(PosunVeci posunVeci)
+    IEnumerator Zpomal(PosunVeci posunVeci, float puvodniRychlost, ZabijNaDotek zabijNaDotek)
     {
         posunVeci.rychlostPosunu = 0.05f;
         // While slowed, the mover cannot kill the player.

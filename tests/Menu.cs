@@ -146,7 +146,7 @@ public class Menu : Hra {
 
     [Fact]
     public void WallShowsTheHallOfFame() {
-        Wall();
+        var server = Wall();
         using (var web = new System.Net.WebClient()) {
             web.DownloadString("http://wall.example/halloffame/?nick=Jana&lives=3&text=Ahoj");
             web.DownloadString("http://wall.example/halloffame/?nick=Petr&lives=7&text=Nazdar");
@@ -156,6 +156,10 @@ public class Menu : Hra {
         string text = Text("Wall text");
         string Colour(string nick) { return "[" + EncryptedPlayerPrefs.Md5(nick).Substring(1, 6) + "]" + nick + "[-]\n"; }
         Assert.Equal(Colour("Jana") + "[000000]Ahoj[-]\n\n" + Colour("Petr") + "[000000]Nazdar[-]\n\n", text);
+        server.Stop();
+        Start();
+        Run("click MENU Wall", "wait 0.1");
+        Assert.Equal("", Text("Wall text"));
         Clean();
     }
 
@@ -166,7 +170,7 @@ public class Menu : Hra {
         EncryptedPlayerPrefs.SetString("ulozenaWall", "http://scores.example/halloffame/?nick=Jana&text=Znovu&date=1&lives=2&hash=x");
         Start();
         Assert.Equal("", EncryptedPlayerPrefs.GetString("ulozenaWall"));
-        Run("click MENU Wall");
+        Run("click MENU Wall", "wait 0.1");
         Assert.Contains("Znovu", Text("Wall text"));
         Clean();
     }
@@ -247,7 +251,7 @@ public class Menu : Hra {
         Assert.True(On("Ikony ovladani") && Get<UIKeyNavigation>("Play").enabled);
         Assert.NotNull(Get<UIButton>("Play").hoverSprite2D);
         Start();
-        Assert.False(Get<UIKeyNavigation>("Play").enabled);
+        Assert.False(On("Ikony ovladani") || Get<UIKeyNavigation>("Play").enabled);
         Assert.Null(Get<UIButton>("Play").hoverSprite2D);
         Start("--gamepad", "NVIDIA Corporation NVIDIA Controller v01.03");
         Assert.True(KonfigurujJoysticky.shield && !KonfigurujJoysticky.gamepad);

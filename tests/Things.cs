@@ -57,7 +57,7 @@ public class Things : Hra {
         Assert.Equal((2, 0.67f), (boss.pocetZivotu, (float) System.Math.Round(Sys.progresBoss.value, 2)));
         for (int i = 0; i < 2; i++) Run("press Special", "wait 0.4");
         Run("wait 2");
-        Assert.Equal((0, 0f), (boss.pocetZivotu, Sys.progresBoss.value));
+        Assert.Equal((0, 0f, 1), (boss.pocetZivotu, Sys.progresBoss.value, PlayerPrefs.GetInt("bossZabit")));
         Run("press Special", "wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt("bossZabit"));
         Assert.Equal("THAT FEELING", Sys.GetComponent<AchievmentyZasobnik>().achLabel.text);
@@ -101,13 +101,22 @@ public class Things : Hra {
     public void SlowersSlowShotsAndMakeMoversHarmless() {
         Level(1);
         Run("wait 2");
-        Assert.Equal(0.05f, Clone<LetStrely>("HvezdiceProps").rychlostStrely);
+        var shot = Clone<LetStrely>("HvezdiceProps");
+        Assert.Equal(0.05f, shot.rychlostStrely);
+        Get<Strilna>("strilna").rychlostStrely = 2f;
+        Go("strilna").SendMessage("Strilej");
         Run("wait 6");
-        Assert.Equal(1f, Clone<LetStrely>("HvezdiceProps").rychlostStrely);
+        Assert.Equal(1f, shot.rychlostStrely);
         Level(2);
         Run("wait 2.4");
         Assert.Equal((0.05f, false), (Get<PosunVeci>("pila").rychlostPosunu, Get<ZabijNaDotek>("pila").muzeZabijet));
-        Run("wait 1.2");
+        var second = ((GameObject) Object.Instantiate(Go("pila"), new Vector3(1.78f, 0.45f, 0f), Quaternion.identity)).GetComponent<PosunVeci>();
+        second.faze = 0f;
+        second.rychlostPosunu = 0.4f;
+        second.GetComponent<ZabijNaDotek>().muzeZabijet = true;
+        Run("wait 0.8");
+        Assert.Equal((0.05f, false), (second.rychlostPosunu, second.GetComponent<ZabijNaDotek>().muzeZabijet));
+        Run("wait 0.4");
         Assert.Equal((0.5f, true), (Get<PosunVeci>("pila").rychlostPosunu, Get<ZabijNaDotek>("pila").muzeZabijet));
         Clean();
     }
