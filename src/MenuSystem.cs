@@ -103,10 +103,13 @@ public class MenuSystem : MonoBehaviour{
 		// On the first start HUDBA is still loading with InitMenu, and its new Hudba starts on track
 		// 0 by itself.
 		GameObject hudba = GameObject.Find("HUDBA");
-		if (hudba!=null) hudba.GetComponent<AudioSource>().Stop();
+		if (hudba!=null)
+		{
+			hudba.GetComponent<AudioSource>().Stop();
 
-		// Track 0 is the menu music. Play switches it to 1 before loading the game.
-		if (hudba!=null) hudba.GetComponent<Hudba>().jakaSkladba = 0;
+			// Track 0 is the menu music. Play switches it to 1 before loading the game.
+			hudba.GetComponent<Hudba>().jakaSkladba = 0;
+		}
 		
 		NastavCoinLabel();
 		
