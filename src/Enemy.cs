@@ -68,7 +68,7 @@ public class Enemy : MonoBehaviour {
 				if (vyskoc) {
 						// Jumps only while the line down to overeniNaZemi touches the Zeme layer.
 						// Until then vyskoc stays set, so the jump waits for landing.
-						bool dotyk = (bool)Physics2D.Linecast (tr.position, overeniNaZemi.position, 1 << LayerMask.NameToLayer ("Zeme"));
+						bool dotyk = Physics2D.Linecast (tr.position, overeniNaZemi.position, 1 << LayerMask.NameToLayer ("Zeme"));
 						if (vyskoc && dotyk) {
 								rb.velocity = new Vector2 (rb.velocity.x, vyskaSkoku * 2.2f);
 								enemyAnimator.SetTrigger ("Jump");

@@ -429,11 +429,11 @@ public class MenuSystem : MonoBehaviour{
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			Application.OpenURL(PlayerPrefs.GetString("rateAndroid").ToString());
+			Application.OpenURL(PlayerPrefs.GetString("rateAndroid"));
 		}
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			Application.OpenURL(PlayerPrefs.GetString("rateIOS").ToString());
+			Application.OpenURL(PlayerPrefs.GetString("rateIOS"));
 		}
 	}
 	

@@ -212,7 +212,7 @@ public class Ovladani : MonoBehaviour
 			// Lives are lost here alone; the continue and restart buttons read this count.
 			ninjaSystem.pocetZivotu -= 1;
 			ninjaSystem.ObrazovkaPoUbraniZivotuStart(); //Zapne panel
-			GameObject.Find("FLURRY").GetComponent<Flurry_moje>().LogDeath(Application.loadedLevelName.ToString(),ninjaSystem.jakyLevelHraju+1);
+			GameObject.Find("FLURRY").GetComponent<Flurry_moje>().LogDeath(Application.loadedLevelName,ninjaSystem.jakyLevelHraju+1);
 			ninjaSystem.PrehrejZvuk(audioSmrt);
 			ninjaSystem.PrehrejZvuk(audioSmrtHudba);
 			print("Umiram");
@@ -305,7 +305,7 @@ public class Ovladani : MonoBehaviour
 				// checks above the ninja when gravity is flipped.
 				Vector3 hidPos2 = tr.position + new Vector3(0.05f, -.11f, 0f)*rb.gravityScale;
 				
-				naZemi = (bool)Physics2D.OverlapArea(hidPos1, hidPos2, 1 << LayerMask.NameToLayer("Zeme"));
+				naZemi = Physics2D.OverlapArea(hidPos1, hidPos2, 1 << LayerMask.NameToLayer("Zeme"));
 				naPlatforme = Physics2D.OverlapAreaAll(hidPos1, hidPos2, 1 << LayerMask.NameToLayer("Platforma"));
 				// Standing on a platform also counts as ground, for jumps and gravity flips.
 				if (naPlatforme.Length > 0)	naZemi = true;
