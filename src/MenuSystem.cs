@@ -533,9 +533,7 @@ public class MenuSystem : MonoBehaviour{
 	/// </summary>
 	public static string SmazDiakritiku(string text) {
 		if (text == null) {
-			#pragma warning disable
 			throw new ArgumentNullException("text");
-			#pragma warning restore
 		}
 		if (text.Length == 0) return text;
 
