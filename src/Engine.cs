@@ -85,8 +85,7 @@ public class Engine : MonoBehaviour {
             Application.LoadLevel(Application.loadedLevel);
             enabled = false;
         } else {
-            GameObject temp = GameObject.FindGameObjectWithTag("NinjaSystem");
-            ninjaSystem = temp.GetComponent<NinjaSystem>();
+            ninjaSystem = GameObject.FindGameObjectWithTag("NinjaSystem").GetComponent<NinjaSystem>();
             labelOdpocet = ninjaSystem.inGamePanel.transform.FindChild("Odpocet").GetComponent<UILabel>();
             GameObject dalsiLevelObj = GameObject.Find("dalsi level");
 
@@ -128,7 +127,7 @@ public class Engine : MonoBehaviour {
             // without that tag gets a null reference here.
             ninjaInstance = Instantiate(ninjaSystem.Ninja.gameObject, GameObject.FindGameObjectWithTag("Respawn").transform.position, Quaternion.identity) as GameObject;
             // Called right after Instantiate so ControlConnect can find the new ninja instance.
-            temp.GetComponent<ControlConnect>().NajdiNinju();
+            ninjaSystem.GetComponent<ControlConnect>().NajdiNinju();
 
             ninjaSystem.GetComponent<AchObecne>().ZavolejNaZacatku();
             #endregion
