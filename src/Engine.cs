@@ -267,7 +267,7 @@ public class Engine : MonoBehaviour {
     /// Turns on the matching ability in Ovladani, shows the button and moves it to the placeholder.
     /// Nic leaves tlacitko null, so nothing is shown or enabled.
     /// </summary>
-    private void NastavTlacitko(Tlacitka jakeTlacitko, GameObject nazevPlaceholderu) {
+    private void NastavTlacitko(Tlacitka jakeTlacitko, GameObject placeholder) {
         GameObject tlacitko = null;
 
         //debug k nastaveni odpovidajiciho tlacitka
@@ -362,7 +362,7 @@ public class Engine : MonoBehaviour {
             }
             
             
-            tlacitko.transform.position = nazevPlaceholderu.transform.position;
+            tlacitko.transform.position = placeholder.transform.position;
         }
     }
 }
