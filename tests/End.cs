@@ -1,4 +1,4 @@
-// The end of a run and the outside services (jobs 32, 33, 37, 38).
+// The end of a run and the outside services.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,5 @@
-// The menu's jobs (1-13).
+// The menu: first start, panels, settings, play, the store pages, sign-in, the wall, the shop,
+// the free heart and the gamepad.
 using System;
 using System.Linq;
 using UnityEngine;

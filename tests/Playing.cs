@@ -1,4 +1,4 @@
-// Playing a level (jobs 14-19, 28-31, 34-36): the HUD, the controls, the exit, death and continue.
+// Playing a level: the HUD, the controls, the exit, death and continue.
 using System.Linq;
 using UnityEngine;
 using Xunit;

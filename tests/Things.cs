@@ -1,4 +1,4 @@
-// What the levels hold (jobs 20-27): enemies, the boss, traps, movers, slowers, destructibles,
+// What the levels hold: enemies, the boss, traps, movers, slowers, destructibles,
 // props, keys and the door; and the achievement thresholds they feed.
 using System.Linq;
 using UnityEngine;
